@@ -59,6 +59,7 @@ namespace PELSANIA.TreeNodeNavigator
                         parent.Nodes.Insert(nIndex, tnOldNode[0]);
 
                         this.trvParent.SelectedNode = tnOldNode[1];
+                        this.trevViewNode = tnOldNode[1];
                     }
                     else
                     {
@@ -75,6 +76,7 @@ namespace PELSANIA.TreeNodeNavigator
                         this.trvParent.Nodes.Insert(nIndex, tnOldNode[0]);
 
                         this.trvParent.SelectedNode = tnOldNode[1];
+                        this.trevViewNode = tnOldNode[1];
                     }
                 }
             }
@@ -111,6 +113,7 @@ namespace PELSANIA.TreeNodeNavigator
                         // Selection is set to the inserted clone, since the original node has just
                         // been removed from the tree.
                         this.trvParent.SelectedNode = tnOldNode;
+                        this.trevViewNode = tnOldNode;
                     }
                     else
                     {
@@ -123,6 +126,7 @@ namespace PELSANIA.TreeNodeNavigator
 
                         this.trevViewNode.Remove();
                         this.trvParent.SelectedNode = tnOldNode;
+                        this.trevViewNode = tnOldNode;
                     }
                 }
             }
@@ -163,6 +167,7 @@ namespace PELSANIA.TreeNodeNavigator
                         parent.Nodes.Insert(nIndex + 1, tnTemp[0]);
 
                         this.trvParent.SelectedNode = tnTemp[0];
+                        this.trevViewNode = tnTemp[0];
                     }
                     else
                     {
@@ -177,6 +182,7 @@ namespace PELSANIA.TreeNodeNavigator
                         this.trvParent.Nodes.Insert(nIndex +1 , tnTemp[0]);
 
                         this.trvParent.SelectedNode = tnTemp[0];
+                        this.trevViewNode = tnTemp[0];
 
                     }
                 }
@@ -215,6 +221,7 @@ namespace PELSANIA.TreeNodeNavigator
 
                     this.trevViewNode.Remove();
                     this.trvParent.SelectedNode = tnParent;
+                    this.trevViewNode = tnParent;
 
                 }
                 else
@@ -234,6 +241,7 @@ namespace PELSANIA.TreeNodeNavigator
 
                         this.trevViewNode.Remove();
                         this.trvParent.SelectedNode = tnParent;
+                        this.trevViewNode = tnParent;
                     }
                 }
 

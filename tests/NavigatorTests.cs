@@ -35,55 +35,66 @@ namespace PELSANIA.TreeNodeNavigator.Tests
         [Fact]
         public void MoveUpSwapsWithThePreviousSibling()
         {
-            TreeNode a = Node("A"), b = Node("B", Node("B1", Node("x")), Node("B2"));
-            TreeView view = View(a, b);
+            TreeNode a = Node("A"), b = Node("B", Node("B1", Node("x")), Node("B2"), Node("B3"));
+            TreeView view = View(a, Node("C"), b);
 
-            new Navigator { TreeViewNode = b }.MoveUp();
-            Assert.Equal("B[B1[x],B2],A", Dump(view.Nodes));
+            // The navigator follows the moved node, so it moves on without a new assignment.
+            Navigator navigator = new Navigator { TreeViewNode = b };
+            navigator.MoveUp();
+            navigator.MoveUp();
+            Assert.Equal("B[B1[x],B2,B3],A,C", Dump(view.Nodes));
             Assert.Same(view.Nodes[0], view.SelectedNode);
 
-            new Navigator { TreeViewNode = view.Nodes[0].Nodes[1] }.MoveUp();
-            Assert.Equal("B[B2,B1[x]],A", Dump(view.Nodes));
+            navigator.TreeViewNode = view.Nodes[0].Nodes[2];
+            navigator.MoveUp();
+            navigator.MoveUp();
+            Assert.Equal("B[B3,B1[x],B2],A,C", Dump(view.Nodes));
             Assert.Same(view.Nodes[0].Nodes[0], view.SelectedNode);
 
             new Navigator { TreeViewNode = view.SelectedNode }.MoveUp();
-            Assert.Equal("B[B2,B1[x]],A", Dump(view.Nodes));
+            Assert.Equal("B[B3,B1[x],B2],A,C", Dump(view.Nodes));
         }
 
         [Fact]
         public void MoveDownSwapsWithTheNextSibling()
         {
-            TreeNode a = Node("A", Node("x")), b = Node("B", Node("B1"), Node("B2"));
-            TreeView view = View(a, b);
+            TreeNode a = Node("A", Node("x")), b = Node("B", Node("B1"), Node("B2"), Node("B3"));
+            TreeView view = View(a, b, Node("C"));
 
-            new Navigator { TreeViewNode = a }.MoveDown();
-            Assert.Equal("B[B1,B2],A[x]", Dump(view.Nodes));
-            Assert.Same(view.Nodes[1], view.SelectedNode);
+            Navigator navigator = new Navigator { TreeViewNode = a };
+            navigator.MoveDown();
+            navigator.MoveDown();
+            Assert.Equal("B[B1,B2,B3],C,A[x]", Dump(view.Nodes));
+            Assert.Same(view.Nodes[2], view.SelectedNode);
 
-            new Navigator { TreeViewNode = view.Nodes[0].Nodes[0] }.MoveDown();
-            Assert.Equal("B[B2,B1],A[x]", Dump(view.Nodes));
-            Assert.Same(view.Nodes[0].Nodes[1], view.SelectedNode);
+            navigator.TreeViewNode = view.Nodes[0].Nodes[0];
+            navigator.MoveDown();
+            navigator.MoveDown();
+            Assert.Equal("B[B2,B3,B1],C,A[x]", Dump(view.Nodes));
+            Assert.Same(view.Nodes[0].Nodes[2], view.SelectedNode);
 
             new Navigator { TreeViewNode = view.SelectedNode }.MoveDown();
-            Assert.Equal("B[B2,B1],A[x]", Dump(view.Nodes));
+            Assert.Equal("B[B2,B3,B1],C,A[x]", Dump(view.Nodes));
         }
 
         [Fact]
         public void MoveRightIndentsUnderThePreviousSibling()
         {
             TreeNode a = Node("A"), c = Node("C", Node("x"));
-            TreeView view = View(a, Node("B", Node("B1"), Node("B2")), c);
+            TreeView view = View(a, Node("B", Node("B1"), Node("B2", Node("y"))), c);
 
-            new Navigator { TreeViewNode = c }.MoveRight();
-            Assert.Equal("A,B[B1,B2,C[x]]", Dump(view.Nodes));
+            Navigator navigator = new Navigator { TreeViewNode = c };
+            navigator.MoveRight();
+            Assert.Equal("A,B[B1,B2[y],C[x]]", Dump(view.Nodes));
             Assert.Same(view.Nodes[1].Nodes[2], view.SelectedNode);
 
-            new Navigator { TreeViewNode = view.SelectedNode }.MoveRight();
-            Assert.Equal("A,B[B1,B2[C[x]]]", Dump(view.Nodes));
-            Assert.Same(view.Nodes[1].Nodes[1].Nodes[0], view.SelectedNode);
+            navigator.MoveRight();
+            navigator.MoveRight();
+            Assert.Equal("A,B[B1,B2[y[C[x]]]]", Dump(view.Nodes));
+            Assert.Same(view.Nodes[1].Nodes[1].Nodes[0].Nodes[0], view.SelectedNode);
 
             new Navigator { TreeViewNode = a }.MoveRight();
-            Assert.Equal("A,B[B1,B2[C[x]]]", Dump(view.Nodes));
+            Assert.Equal("A,B[B1,B2[y[C[x]]]]", Dump(view.Nodes));
         }
 
         [Fact]
@@ -93,7 +104,8 @@ namespace PELSANIA.TreeNodeNavigator.Tests
             TreeView view = View(a, Node("B", Node("B1"), Node("B2", x, Node("y"))), Node("C"));
 
             // Level 2, the parent B2 has no next sibling.
-            new Navigator { TreeViewNode = x }.MoveLeft();
+            Navigator navigator = new Navigator { TreeViewNode = x };
+            navigator.MoveLeft();
             Assert.Equal("A,B[B1,B2[y],x[x1]],C", Dump(view.Nodes));
             Assert.Same(view.Nodes[1].Nodes[2], view.SelectedNode);
 
@@ -103,9 +115,10 @@ namespace PELSANIA.TreeNodeNavigator.Tests
             Assert.Same(view.Nodes[1].Nodes[2], view.SelectedNode);
 
             // Level 1: among the roots, right after B.
-            new Navigator { TreeViewNode = view.Nodes[1].Nodes[3] }.MoveLeft();
+            navigator.MoveLeft();
             Assert.Equal("A,B[B1,B2,y],x[x1],C", Dump(view.Nodes));
             Assert.Same(view.Nodes[2], view.SelectedNode);
+            Assert.Same(view.Nodes[2], navigator.TreeViewNode);
 
             new Navigator { TreeViewNode = a }.MoveLeft();
             Assert.Equal("A,B[B1,B2,y],x[x1],C", Dump(view.Nodes));
