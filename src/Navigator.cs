@@ -6,24 +6,24 @@ namespace PELSANIA.TreeNodeNavigator
 {
     public sealed class Navigator
     {   
-        private TreeNode          trevViewNode  = null;
+        private TreeNode          treeViewNode  = null;
         private TreeView          trvParent     = null;
 
         public TreeNode TreeViewNode
         {
             set 
             {
-                this.trevViewNode = value;
+                this.treeViewNode = value;
                 
                 // The node must already belong to a TreeView. Its view is cached so that each move
                 // can set SelectedNode.
-                if (this.trevViewNode.TreeView == null)
+                if (this.treeViewNode.TreeView == null)
                     throw new Exception("The tree node that has been assigned does not belong to a treeview.\nPlease assign the node to a treeview then assign it to the property of the navigator class.");
-                this.trvParent = this.trevViewNode.TreeView;
+                this.trvParent = this.treeViewNode.TreeView;
             }
             get
             {
-                return trevViewNode;
+                return treeViewNode;
             }
         }
 
@@ -31,26 +31,26 @@ namespace PELSANIA.TreeNodeNavigator
         {
             try
             {
-                if (this.trevViewNode == null)
+                if (this.treeViewNode == null)
                     throw new NullReferenceException("The Property 'TreeViewNode' hasn't been assigned. Please assing the treeview you want to operate on.");
 
                 // A first child has nothing above it, so the call does nothing.
-                if (this.trevViewNode.Index != 0)
+                if (this.treeViewNode.Index != 0)
                 {
-                    if (this.trevViewNode.Level > 0)
+                    if (this.treeViewNode.Level > 0)
                     {
-                        int nIndex = this.trevViewNode.Index;
-                        TreeNode parent = this.trevViewNode.Parent;
+                        int nIndex = this.treeViewNode.Index;
+                        TreeNode parent = this.treeViewNode.Parent;
                         // Clones are taken before any removal so that both nodes, with their
                         // subtrees, can be re-inserted after the originals leave the collection.
-                        TreeNode[] tnOldNode = new TreeNode[] { (TreeNode)this.trevViewNode.PrevNode.Clone(), (TreeNode)this.trevViewNode.Clone() };
+                        TreeNode[] tnOldNode = new TreeNode[] { (TreeNode)this.treeViewNode.PrevNode.Clone(), (TreeNode)this.treeViewNode.Clone() };
 
                         // The previous sibling is removed first, so the node's own Index drops by
                         // one and the same expression then removes the node itself. For a node at
                         // index 3, index 2 is removed, the node moves to 2, and index 2 is removed
                         // again.
-                        parent.Nodes.RemoveAt(this.trevViewNode.Index - 1);
-                        parent.Nodes.RemoveAt(this.trevViewNode.Index);
+                        parent.Nodes.RemoveAt(this.treeViewNode.Index - 1);
+                        parent.Nodes.RemoveAt(this.treeViewNode.Index);
 
                         // The clone of the moved node goes into the earlier slot and the clone of
                         // the former previous sibling goes after it. For nIndex 3, they land at 2
@@ -59,24 +59,24 @@ namespace PELSANIA.TreeNodeNavigator
                         parent.Nodes.Insert(nIndex, tnOldNode[0]);
 
                         this.trvParent.SelectedNode = tnOldNode[1];
-                        this.trevViewNode = tnOldNode[1];
+                        this.treeViewNode = tnOldNode[1];
                     }
                     else
                     {
-                        int nIndex = this.trevViewNode.Index;
+                        int nIndex = this.treeViewNode.Index;
 
-                        TreeNode[] tnOldNode = new TreeNode[] { (TreeNode)this.trevViewNode.PrevNode.Clone(), (TreeNode)this.trevViewNode.Clone() };
+                        TreeNode[] tnOldNode = new TreeNode[] { (TreeNode)this.treeViewNode.PrevNode.Clone(), (TreeNode)this.treeViewNode.Clone() };
 
                         // Same shifting-index removal as the child branch, applied to the
                         // TreeView's root collection for level-0 nodes.
-                        this.trvParent.Nodes.RemoveAt(this.trevViewNode.Index - 1);
-                        this.trvParent.Nodes.RemoveAt(this.trevViewNode.Index);
+                        this.trvParent.Nodes.RemoveAt(this.treeViewNode.Index - 1);
+                        this.trvParent.Nodes.RemoveAt(this.treeViewNode.Index);
 
                         this.trvParent.Nodes.Insert(nIndex - 1, tnOldNode[1]);
                         this.trvParent.Nodes.Insert(nIndex, tnOldNode[0]);
 
                         this.trvParent.SelectedNode = tnOldNode[1];
-                        this.trevViewNode = tnOldNode[1];
+                        this.treeViewNode = tnOldNode[1];
                     }
                 }
             }
@@ -94,39 +94,39 @@ namespace PELSANIA.TreeNodeNavigator
         {
             try
             {
-                if (this.trevViewNode == null)
+                if (this.treeViewNode == null)
                     throw new NullReferenceException("The Property 'TreeViewNode' hasn't been assigned. Please assing the treeview you want to operate on.");
 
-                if (this.trevViewNode.Index != 0)
+                if (this.treeViewNode.Index != 0)
                 {
-                    if (this.trevViewNode.Parent != null)
+                    if (this.treeViewNode.Parent != null)
                     {
-                        int nIndex = this.trevViewNode.Index;  
-                        TreeNode parent = this.trevViewNode.Parent; 
-                        TreeNode tnOldNode = (TreeNode)this.trevViewNode.Clone();
+                        int nIndex = this.treeViewNode.Index;  
+                        TreeNode parent = this.treeViewNode.Parent; 
+                        TreeNode tnOldNode = (TreeNode)this.treeViewNode.Clone();
 
                         // The clone becomes the last child of the previous sibling. Index 0 is
                         // skipped above because there is then no previous sibling to indent under.
                         parent.Nodes[nIndex - 1].Nodes.Add(tnOldNode);
 
-                        this.trevViewNode.Remove();
+                        this.treeViewNode.Remove();
                         // Selection is set to the inserted clone, since the original node has just
                         // been removed from the tree.
                         this.trvParent.SelectedNode = tnOldNode;
-                        this.trevViewNode = tnOldNode;
+                        this.treeViewNode = tnOldNode;
                     }
                     else
                     {
-                        int nIndex = this.trevViewNode.Index;
-                        TreeView tvParrent = this.trevViewNode.TreeView;
+                        int nIndex = this.treeViewNode.Index;
+                        TreeView tvParrent = this.treeViewNode.TreeView;
 
-                        TreeNode tnOldNode = (TreeNode)this.trevViewNode.Clone();
+                        TreeNode tnOldNode = (TreeNode)this.treeViewNode.Clone();
 
                         this.trvParent.Nodes[nIndex - 1].Nodes.Add(tnOldNode);
 
-                        this.trevViewNode.Remove();
+                        this.treeViewNode.Remove();
                         this.trvParent.SelectedNode = tnOldNode;
-                        this.trevViewNode = tnOldNode;
+                        this.treeViewNode = tnOldNode;
                     }
                 }
             }
@@ -145,44 +145,44 @@ namespace PELSANIA.TreeNodeNavigator
         {
             try
             {
-                if (this.trevViewNode == null)
+                if (this.treeViewNode == null)
                     throw new NullReferenceException("The Property 'TreeViewNode' hasn't been assigned. Please assing the treeview you want to operate on.");
 
-                if (this.trevViewNode.NextNode != null)
+                if (this.treeViewNode.NextNode != null)
                 {
-                    if (this.trevViewNode.Level >= 1)
+                    if (this.treeViewNode.Level >= 1)
                     {
-                        int nIndex = this.trevViewNode.Index;
-                        TreeNode parent = this.trevViewNode.Parent;
+                        int nIndex = this.treeViewNode.Index;
+                        TreeNode parent = this.treeViewNode.Parent;
 
-                        TreeNode[] tnTemp = new TreeNode[] { (TreeNode)this.trevViewNode.Clone(), (TreeNode)this.trevViewNode.NextNode.Clone() };
+                        TreeNode[] tnTemp = new TreeNode[] { (TreeNode)this.treeViewNode.Clone(), (TreeNode)this.treeViewNode.NextNode.Clone() };
 
                         // NextNode is removed before the node itself, so nIndex stays valid for
                         // both inserts. For nIndex 1, the next sibling's clone goes to 1 and the
                         // node's clone to 2.
-                        this.trevViewNode.NextNode.Remove();
-                        this.trevViewNode.Remove();
+                        this.treeViewNode.NextNode.Remove();
+                        this.treeViewNode.Remove();
                        
                         parent.Nodes.Insert(nIndex, tnTemp[1]);
                         parent.Nodes.Insert(nIndex + 1, tnTemp[0]);
 
                         this.trvParent.SelectedNode = tnTemp[0];
-                        this.trevViewNode = tnTemp[0];
+                        this.treeViewNode = tnTemp[0];
                     }
                     else
                     {
 
-                        int nIndex = this.trevViewNode.Index;
-                        TreeNode[] tnTemp = new TreeNode[] { (TreeNode)this.trevViewNode.Clone(), (TreeNode)this.trevViewNode.NextNode.Clone() };
+                        int nIndex = this.treeViewNode.Index;
+                        TreeNode[] tnTemp = new TreeNode[] { (TreeNode)this.treeViewNode.Clone(), (TreeNode)this.treeViewNode.NextNode.Clone() };
 
-                        this.trevViewNode.NextNode.Remove();
-                        this.trevViewNode.Remove();
+                        this.treeViewNode.NextNode.Remove();
+                        this.treeViewNode.Remove();
 
                         this.trvParent.Nodes.Insert(nIndex, tnTemp[1]);
                         this.trvParent.Nodes.Insert(nIndex +1 , tnTemp[0]);
 
                         this.trvParent.SelectedNode = tnTemp[0];
-                        this.trevViewNode = tnTemp[0];
+                        this.treeViewNode = tnTemp[0];
 
                     }
                 }
@@ -201,47 +201,47 @@ namespace PELSANIA.TreeNodeNavigator
         {
             try
             {
-                if (this.trevViewNode == null)
+                if (this.treeViewNode == null)
                     throw new NullReferenceException("The Property 'TreeViewNode' hasn't been assigned. Please assing the treeview you want to operate on.");
 
                 // Level-0 nodes match neither branch and are left in place.
-                if (this.trevViewNode.Level >= 2)
+                if (this.treeViewNode.Level >= 2)
                 {
                     // The clone is inserted before the original is removed, while Parent and
                     // Parent.NextNode can still be reached through it.
-                    TreeNode tnParent = (TreeNode)this.trevViewNode.Clone();
+                    TreeNode tnParent = (TreeNode)this.treeViewNode.Clone();
 
                     // Parent.NextNode.Index is the slot right after the parent in the
                     // grandparent's collection, so the clone lands directly below its old parent.
                     // When the parent is last, Add gives the same position.
-                    if (this.trevViewNode.Parent.NextNode != null)
-                        this.trevViewNode.Parent.Parent.Nodes.Insert(this.trevViewNode.Parent.NextNode.Index, tnParent);
+                    if (this.treeViewNode.Parent.NextNode != null)
+                        this.treeViewNode.Parent.Parent.Nodes.Insert(this.treeViewNode.Parent.NextNode.Index, tnParent);
                     else
-                        this.trevViewNode.Parent.Parent.Nodes.Add(tnParent);
+                        this.treeViewNode.Parent.Parent.Nodes.Add(tnParent);
 
-                    this.trevViewNode.Remove();
+                    this.treeViewNode.Remove();
                     this.trvParent.SelectedNode = tnParent;
-                    this.trevViewNode = tnParent;
+                    this.treeViewNode = tnParent;
 
                 }
                 else
                 {
-                    if (this.trevViewNode.Level == 1)
+                    if (this.treeViewNode.Level == 1)
                     {
-                        TreeNode tnParent = (TreeNode)this.trevViewNode.Clone();
+                        TreeNode tnParent = (TreeNode)this.treeViewNode.Clone();
 
                         // At level 1 the grandparent collection is the TreeView's root nodes, and
                         // the same after-the-parent placement applies there.
-                        if (this.trevViewNode.Parent.NextNode != null)
-                            this.trevViewNode.TreeView.Nodes.Insert(this.trevViewNode.Parent.NextNode.Index, tnParent);
+                        if (this.treeViewNode.Parent.NextNode != null)
+                            this.treeViewNode.TreeView.Nodes.Insert(this.treeViewNode.Parent.NextNode.Index, tnParent);
                         else
                         {
-                            this.trevViewNode.TreeView.Nodes.Add(tnParent);
+                            this.treeViewNode.TreeView.Nodes.Add(tnParent);
                         }
 
-                        this.trevViewNode.Remove();
+                        this.treeViewNode.Remove();
                         this.trvParent.SelectedNode = tnParent;
-                        this.trevViewNode = tnParent;
+                        this.treeViewNode = tnParent;
                     }
                 }
 
