@@ -118,7 +118,6 @@ namespace PELSANIA.TreeNodeNavigator
                     else
                     {
                         int nIndex = this.treeViewNode.Index;
-                        TreeView tvParrent = this.treeViewNode.TreeView;
 
                         TreeNode tnOldNode = (TreeNode)this.treeViewNode.Clone();
 
