@@ -43,7 +43,7 @@ namespace PELSANIA.TreeNodeNavigator
                         TreeNode parent = this.treeViewNode.Parent;
                         // Clones are taken before any removal so that both nodes, with their
                         // subtrees, can be re-inserted after the originals leave the collection.
-                        TreeNode[] tnOldNode = new TreeNode[] { (TreeNode)this.treeViewNode.PrevNode.Clone(), (TreeNode)this.treeViewNode.Clone() };
+                        TreeNode[] tnClones = new TreeNode[] { (TreeNode)this.treeViewNode.PrevNode.Clone(), (TreeNode)this.treeViewNode.Clone() };
 
                         // The previous sibling is removed first, so the node's own Index drops by
                         // one and the same expression then removes the node itself. For a node at
@@ -55,28 +55,28 @@ namespace PELSANIA.TreeNodeNavigator
                         // The clone of the moved node goes into the earlier slot and the clone of
                         // the former previous sibling goes after it. For nIndex 3, they land at 2
                         // and 3.
-                        parent.Nodes.Insert(nIndex - 1, tnOldNode[1]);
-                        parent.Nodes.Insert(nIndex, tnOldNode[0]);
+                        parent.Nodes.Insert(nIndex - 1, tnClones[1]);
+                        parent.Nodes.Insert(nIndex, tnClones[0]);
 
-                        this.trvParent.SelectedNode = tnOldNode[1];
-                        this.treeViewNode = tnOldNode[1];
+                        this.trvParent.SelectedNode = tnClones[1];
+                        this.treeViewNode = tnClones[1];
                     }
                     else
                     {
                         int nIndex = this.treeViewNode.Index;
 
-                        TreeNode[] tnOldNode = new TreeNode[] { (TreeNode)this.treeViewNode.PrevNode.Clone(), (TreeNode)this.treeViewNode.Clone() };
+                        TreeNode[] tnClones = new TreeNode[] { (TreeNode)this.treeViewNode.PrevNode.Clone(), (TreeNode)this.treeViewNode.Clone() };
 
                         // Same shifting-index removal as the child branch, applied to the
                         // TreeView's root collection for level-0 nodes.
                         this.trvParent.Nodes.RemoveAt(this.treeViewNode.Index - 1);
                         this.trvParent.Nodes.RemoveAt(this.treeViewNode.Index);
 
-                        this.trvParent.Nodes.Insert(nIndex - 1, tnOldNode[1]);
-                        this.trvParent.Nodes.Insert(nIndex, tnOldNode[0]);
+                        this.trvParent.Nodes.Insert(nIndex - 1, tnClones[1]);
+                        this.trvParent.Nodes.Insert(nIndex, tnClones[0]);
 
-                        this.trvParent.SelectedNode = tnOldNode[1];
-                        this.treeViewNode = tnOldNode[1];
+                        this.trvParent.SelectedNode = tnClones[1];
+                        this.treeViewNode = tnClones[1];
                     }
                 }
             }
@@ -103,29 +103,29 @@ namespace PELSANIA.TreeNodeNavigator
                     {
                         int nIndex = this.treeViewNode.Index;  
                         TreeNode parent = this.treeViewNode.Parent; 
-                        TreeNode tnOldNode = (TreeNode)this.treeViewNode.Clone();
+                        TreeNode tnClone = (TreeNode)this.treeViewNode.Clone();
 
                         // The clone becomes the last child of the previous sibling. Index 0 is
                         // skipped above because there is then no previous sibling to indent under.
-                        parent.Nodes[nIndex - 1].Nodes.Add(tnOldNode);
+                        parent.Nodes[nIndex - 1].Nodes.Add(tnClone);
 
                         this.treeViewNode.Remove();
                         // Selection is set to the inserted clone, since the original node has just
                         // been removed from the tree.
-                        this.trvParent.SelectedNode = tnOldNode;
-                        this.treeViewNode = tnOldNode;
+                        this.trvParent.SelectedNode = tnClone;
+                        this.treeViewNode = tnClone;
                     }
                     else
                     {
                         int nIndex = this.treeViewNode.Index;
 
-                        TreeNode tnOldNode = (TreeNode)this.treeViewNode.Clone();
+                        TreeNode tnClone = (TreeNode)this.treeViewNode.Clone();
 
-                        this.trvParent.Nodes[nIndex - 1].Nodes.Add(tnOldNode);
+                        this.trvParent.Nodes[nIndex - 1].Nodes.Add(tnClone);
 
                         this.treeViewNode.Remove();
-                        this.trvParent.SelectedNode = tnOldNode;
-                        this.treeViewNode = tnOldNode;
+                        this.trvParent.SelectedNode = tnClone;
+                        this.treeViewNode = tnClone;
                     }
                 }
             }
@@ -154,7 +154,7 @@ namespace PELSANIA.TreeNodeNavigator
                         int nIndex = this.treeViewNode.Index;
                         TreeNode parent = this.treeViewNode.Parent;
 
-                        TreeNode[] tnTemp = new TreeNode[] { (TreeNode)this.treeViewNode.Clone(), (TreeNode)this.treeViewNode.NextNode.Clone() };
+                        TreeNode[] tnClones = new TreeNode[] { (TreeNode)this.treeViewNode.Clone(), (TreeNode)this.treeViewNode.NextNode.Clone() };
 
                         // NextNode is removed before the node itself, so nIndex stays valid for
                         // both inserts. For nIndex 1, the next sibling's clone goes to 1 and the
@@ -162,26 +162,26 @@ namespace PELSANIA.TreeNodeNavigator
                         this.treeViewNode.NextNode.Remove();
                         this.treeViewNode.Remove();
                        
-                        parent.Nodes.Insert(nIndex, tnTemp[1]);
-                        parent.Nodes.Insert(nIndex + 1, tnTemp[0]);
+                        parent.Nodes.Insert(nIndex, tnClones[1]);
+                        parent.Nodes.Insert(nIndex + 1, tnClones[0]);
 
-                        this.trvParent.SelectedNode = tnTemp[0];
-                        this.treeViewNode = tnTemp[0];
+                        this.trvParent.SelectedNode = tnClones[0];
+                        this.treeViewNode = tnClones[0];
                     }
                     else
                     {
 
                         int nIndex = this.treeViewNode.Index;
-                        TreeNode[] tnTemp = new TreeNode[] { (TreeNode)this.treeViewNode.Clone(), (TreeNode)this.treeViewNode.NextNode.Clone() };
+                        TreeNode[] tnClones = new TreeNode[] { (TreeNode)this.treeViewNode.Clone(), (TreeNode)this.treeViewNode.NextNode.Clone() };
 
                         this.treeViewNode.NextNode.Remove();
                         this.treeViewNode.Remove();
 
-                        this.trvParent.Nodes.Insert(nIndex, tnTemp[1]);
-                        this.trvParent.Nodes.Insert(nIndex +1 , tnTemp[0]);
+                        this.trvParent.Nodes.Insert(nIndex, tnClones[1]);
+                        this.trvParent.Nodes.Insert(nIndex +1 , tnClones[0]);
 
-                        this.trvParent.SelectedNode = tnTemp[0];
-                        this.treeViewNode = tnTemp[0];
+                        this.trvParent.SelectedNode = tnClones[0];
+                        this.treeViewNode = tnClones[0];
 
                     }
                 }
@@ -208,39 +208,39 @@ namespace PELSANIA.TreeNodeNavigator
                 {
                     // The clone is inserted before the original is removed, while Parent and
                     // Parent.NextNode can still be reached through it.
-                    TreeNode tnParent = (TreeNode)this.treeViewNode.Clone();
+                    TreeNode tnClone = (TreeNode)this.treeViewNode.Clone();
 
                     // Parent.NextNode.Index is the slot right after the parent in the
                     // grandparent's collection, so the clone lands directly below its old parent.
                     // When the parent is last, Add gives the same position.
                     if (this.treeViewNode.Parent.NextNode != null)
-                        this.treeViewNode.Parent.Parent.Nodes.Insert(this.treeViewNode.Parent.NextNode.Index, tnParent);
+                        this.treeViewNode.Parent.Parent.Nodes.Insert(this.treeViewNode.Parent.NextNode.Index, tnClone);
                     else
-                        this.treeViewNode.Parent.Parent.Nodes.Add(tnParent);
+                        this.treeViewNode.Parent.Parent.Nodes.Add(tnClone);
 
                     this.treeViewNode.Remove();
-                    this.trvParent.SelectedNode = tnParent;
-                    this.treeViewNode = tnParent;
+                    this.trvParent.SelectedNode = tnClone;
+                    this.treeViewNode = tnClone;
 
                 }
                 else
                 {
                     if (this.treeViewNode.Level == 1)
                     {
-                        TreeNode tnParent = (TreeNode)this.treeViewNode.Clone();
+                        TreeNode tnClone = (TreeNode)this.treeViewNode.Clone();
 
                         // At level 1 the grandparent collection is the TreeView's root nodes, and
                         // the same after-the-parent placement applies there.
                         if (this.treeViewNode.Parent.NextNode != null)
-                            this.treeViewNode.TreeView.Nodes.Insert(this.treeViewNode.Parent.NextNode.Index, tnParent);
+                            this.treeViewNode.TreeView.Nodes.Insert(this.treeViewNode.Parent.NextNode.Index, tnClone);
                         else
                         {
-                            this.treeViewNode.TreeView.Nodes.Add(tnParent);
+                            this.treeViewNode.TreeView.Nodes.Add(tnClone);
                         }
 
                         this.treeViewNode.Remove();
-                        this.trvParent.SelectedNode = tnParent;
-                        this.treeViewNode = tnParent;
+                        this.trvParent.SelectedNode = tnClone;
+                        this.treeViewNode = tnClone;
                     }
                 }
 
